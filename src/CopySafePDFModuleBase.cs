@@ -1,0 +1,8 @@
+using DotNetNuke.Entities.Modules;
+
+namespace Sysato.Modules.CopySafePDF
+{
+    public class CopySafePDFModuleBase : PortalModuleBase
+    {
+    }
+}

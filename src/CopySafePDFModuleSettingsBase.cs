@@ -1,0 +1,9 @@
+using System.Xml.Serialization;
+using DotNetNuke.Entities.Modules;
+
+namespace Sysato.Modules.CopySafePDF
+{
+    public class CopySafePDFModuleSettingsBase : ModuleSettingsBase
+    {
+    }
+}

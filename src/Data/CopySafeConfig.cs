@@ -1,0 +1,189 @@
+using System.Collections;
+
+namespace Sysato.Modules.CopySafePDF.Data
+{
+    /// <summary>
+    /// Static class that receives the current instance settings
+    /// </summary>
+    public static class CopySafeConfig
+    {
+        /// <summary>
+        /// Module settings
+        /// </summary>
+        public static Hashtable Settings { get; set; }
+
+        /// <summary>
+        /// Module Id
+        /// </summary>
+        public static int ModuleId { get; set; }
+
+        /// <summary>
+        /// Module Path
+        /// </summary>
+        public static string ModulePath { get; set; }
+
+        /// <summary>
+        /// Directory for uploading files
+        /// </summary>
+        public static string UploadFolder
+        {
+            get
+            {
+                if (Settings.Contains("UploadFolder"))
+                    return Settings["UploadFolder"].ToString();
+                else
+                    return "images/copysafe-pdf/";
+            }
+        }
+
+        /// <summary>
+        /// Maximum Upload File size 
+        /// </summary>
+        public static int MaxSize
+        {
+            get
+            {
+                if (Settings.Contains("MaxSize"))
+                    return Settings["MaxSize"].ToString().ToInt();
+                else
+                    return 4000;
+            }
+        }
+
+        /// <summary>
+        /// Activities that users can perform in your documents
+        /// </summary>
+        public static string Mode
+        {
+            get
+            {
+                if (Settings.Contains("Mode"))
+                    return Settings["Mode"].ToString();
+                else
+                    return "2";
+            }
+        }
+
+        /// <summary>
+        /// Choose your language
+        /// </summary>
+        public static string Language
+        {
+            get
+            {
+                if (Settings.Contains("Language"))
+                    return Settings["Language"].ToString();
+                else
+                    return "";
+            }
+        }
+
+        /// <summary>
+        /// Default background
+        /// </summary>
+        public static string Color
+        {
+            get
+            {
+                if (Settings.Contains("Color"))
+                    return Settings["Color"].ToString();
+                else
+                    return "EEEEEE";
+            }
+        }
+
+        /// <summary>
+        /// Microsoft Internet Explorer
+        /// </summary>
+        public static bool AllowIE
+        {
+            get
+            {
+                if (Settings.Contains("IE"))
+                    return Settings["IE"].ToString().ToBool();
+                else
+                    return true;
+            }
+        }
+
+        /// <summary>
+        /// Mozilla Firefox
+        /// </summary>
+        public static bool AllowFirefox
+        {
+            get
+            {
+                if (Settings.Contains("Firefox"))
+                    return Settings["Firefox"].ToString().ToBool();
+                else
+                    return true;
+            }
+        }
+
+        public static bool AllowNavigator
+        {
+            get
+            {
+                if (Settings.Contains("Navigator"))
+                    return Settings["Navigator"].ToString().ToBool();
+                else
+                    return true;
+            }
+        }
+
+        /// <summary>
+        ///Google Chrome
+        /// </summary>
+        public static bool AllowChrome
+        {
+            get
+            {
+                if (Settings.Contains("Chrome"))
+                    return Settings["Chrome"].ToString().ToBool();
+                else
+                    return true;
+            }
+        }
+
+        /// <summary>
+        ///Opera Browser
+        /// </summary>
+        public static bool AllowOpera
+        {
+            get
+            {
+                if (Settings.Contains("Opera"))
+                    return Settings["Opera"].ToString().ToBool();
+                else
+                    return true;
+            }
+        }
+
+        /// <summary>
+        ///Apple Safari
+        /// </summary>
+        public static bool AllowSafari
+        {
+            get
+            {
+                if (Settings.Contains("Safari"))
+                    return Settings["Safari"].ToString().ToBool();
+                else
+                    return true;
+            }
+        }
+
+        public static bool AllowASPS
+        {
+            get
+            {
+                if (Settings.Contains("ASPS"))
+                    return Settings["ASPS"].ToString().ToBool();
+                else
+                    return true;
+            }
+        }
+
+
+    }
+}
