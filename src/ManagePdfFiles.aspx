@@ -3,7 +3,6 @@
 <html>
 <head id="Head1" runat="server">
     <title>PDF files</title>
-    <style type="text/css">.tabs li { display: inline; cursor: pointer; margin-right: 1em; text-decoration: underline; }</style>
 </head>
 <body>
 <form id="form1" runat="server" enctype="multipart/form-data">
@@ -26,7 +25,7 @@
             });
         });
     </script>
-    <ul class="tabs">
+    <ul class="tabs" style="cursor: pointer">
         <li id="uploadTab" data-tab="upload">Upload</li>
         <li id="searchTab" data-tab="search">Search</li>
     </ul>
@@ -37,17 +36,17 @@
     <div id="search" class="tab">
         <asp:UpdatePanel ID="upSearch" runat="server">
             <ContentTemplate>
-                <asp:Label ID="Label1" runat="server" AssociatedControlID="txtFileName" Text="File name" />
+                <label for="txtFileName">File name</label>
                 <asp:TextBox ID="txtFileName" runat="server" />
                 <asp:Button ID="btnSearchFile" runat="server" Text="Search" OnClick="btnSearchFile_Click" />
                 <div id="file_details" runat="server" visible="false">
-                    <div><asp:Label ID="lblWidth" runat="server" AssociatedControlID="txtCustomWidth" Text="Width" /> <asp:TextBox ID="txtCustomWidth" runat="server" /></div>
-                    <div><asp:Label ID="lblHeight" runat="server" AssociatedControlID="txtCustomHeight" Text="Height" /> <asp:TextBox ID="txtCustomHeight" runat="server" /></div>
-                    <div><asp:Label ID="lblPrintsAllowed" runat="server" AssociatedControlID="txtPrintsAllowed" Text="Prints allowed" /> <asp:TextBox ID="txtPrintsAllowed" runat="server" /></div>
-                    <div><asp:Label ID="lblPrintAnywhere" runat="server" AssociatedControlID="cbPrintAnywhere" Text="Print anywhere" /> <asp:CheckBox ID="cbPrintAnywhere" runat="server" /></div>
-                    <div><asp:Label ID="lblAllowCapture" runat="server" AssociatedControlID="cbAllowCapture" Text="Allow capture" /> <asp:CheckBox ID="cbAllowCapture" runat="server" /></div>
-                    <div><asp:Label ID="lblAllowRemote" runat="server" AssociatedControlID="cbAllowRemote" Text="Allow remote" /> <asp:CheckBox ID="cbAllowRemote" runat="server" /></div>
-                    <div><asp:Label ID="lblBackgroundColor" runat="server" AssociatedControlID="txtBackgroundColor" Text="Background" /> <asp:TextBox ID="txtBackgroundColor" runat="server" /></div>
+                    <div><label for="txtCustomWidth">Width</label> <asp:TextBox ID="txtCustomWidth" runat="server" /></div>
+                    <div><label for="txtCustomHeight">Height</label> <asp:TextBox ID="txtCustomHeight" runat="server" /></div>
+                    <div><label for="txtPrintsAllowed">Prints allowed</label> <asp:TextBox ID="txtPrintsAllowed" runat="server" /></div>
+                    <div><label for="cbPrintAnywhere">Print anywhere</label> <asp:CheckBox ID="cbPrintAnywhere" runat="server" /></div>
+                    <div><label for="cbAllowCapture">Allow capture</label> <asp:CheckBox ID="cbAllowCapture" runat="server" /></div>
+                    <div><label for="cbAllowRemote">Allow remote</label> <asp:CheckBox ID="cbAllowRemote" runat="server" /></div>
+                    <div><label for="txtBackgroundColor">Background</label> <asp:TextBox ID="txtBackgroundColor" runat="server" /></div>
                     <asp:HiddenField ID="hFileName" runat="server" />
                     <asp:HiddenField ID="hSize" runat="server" />
                     <asp:HiddenField ID="hCreateDate" runat="server" />

@@ -103,37 +103,17 @@ namespace DotNetNuke.Entities.Modules.Actions
 {
     public class ModuleAction
     {
-        public ModuleAction(int id, string title, string cmdName, string cmdArg, string icon, string url, bool useActionEvent, SecurityAccessLevel secure, bool visible, bool newWindow)
-        {
-            ID = id;
-            Title = title;
-            CommandName = cmdName;
-            CommandArgument = cmdArg;
-            Icon = icon;
-            Url = url;
-            UseActionEvent = useActionEvent;
-            Secure = secure;
-            Visible = visible;
-            NewWindow = newWindow;
-        }
-
-        public int ID { get; private set; }
-        public string Title { get; private set; }
-        public string CommandName { get; private set; }
-        public string CommandArgument { get; private set; }
-        public string Icon { get; private set; }
-        public string Url { get; private set; }
-        public bool UseActionEvent { get; private set; }
-        public SecurityAccessLevel Secure { get; private set; }
-        public bool Visible { get; private set; }
-        public bool NewWindow { get; private set; }
+        public int ID;
+        public string Title, CommandName, CommandArgument, Icon, Url;
+        public bool UseActionEvent, Visible, NewWindow;
+        public SecurityAccessLevel Secure;
     }
 
     public class ModuleActionCollection : List<ModuleAction>
     {
         public ModuleAction Add(int id, string title, string cmdName, string cmdArg, string icon, string url, bool useActionEvent, SecurityAccessLevel secure, bool visible, bool newWindow)
         {
-            var action = new ModuleAction(id, title, cmdName, cmdArg, icon, url, useActionEvent, secure, visible, newWindow);
+            var action = new ModuleAction { ID = id, Title = title, CommandName = cmdName, CommandArgument = cmdArg, Icon = icon, Url = url, UseActionEvent = useActionEvent, Secure = secure, Visible = visible, NewWindow = newWindow };
             Add(action);
             return action;
         }
