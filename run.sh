@@ -22,8 +22,9 @@ install() {
 layout() {
     dotnet build tests -nologo -v q
     dotnet build stubs/SqlServer -nologo -v q
-    mkdir -p "$SITE/bin" "$SITE/DesktopModules/CopySafePDF/images/copysafe-pdf" "$SITE/Resources/Shared/Scripts/jquery"
+    mkdir -p "$SITE/bin" "$SITE/App_Data" "$SITE/DesktopModules/CopySafePDF/images/copysafe-pdf" "$SITE/Resources/Shared/Scripts/jquery"
     cp -r stubs/DotNetNuke/Site/. "$SITE/"
+    cp -n stubs/DotNetNuke/content.html "$SITE/App_Data/"
     cp src/bin/Debug/net48/*.dll "$SITE/bin/"
     (cd src && cp -r --parents *.ascx *.aspx *.dnn *.html App_LocalResources images Providers "$SITE/DesktopModules/CopySafePDF/")
     cp node_modules/jquery/dist/jquery.min.js "$SITE/Resources/Shared/Scripts/jquery/"

@@ -53,8 +53,9 @@ namespace SqlServer
                     while ((message = ReadMessage(stream, out type)) != null)
                         Send(stream, Answer(type, message));
                 }
-                catch (IOException)
+                catch (Exception e)
                 {
+                    Console.Error.WriteLine(e.Message);
                 }
             }
         }
@@ -84,8 +85,6 @@ namespace SqlServer
             }
             else if (type == 0x03)
                 Execute(new BinaryReader(new MemoryStream(message), Encoding.Unicode), writer);
-            else if (type == 0x06)
-                WriteDone(writer, 0x20, 0);
             else
                 WriteError(writer, "Only procedure calls are supported.");
             return output.ToArray();
@@ -122,12 +121,12 @@ namespace SqlServer
                         WriteDone(writer, 0x10, Files.RemoveAll(row => named(row)));
                         break;
                     case "addorupdate":
-                        var file = Files.FirstOrDefault(named);
-                        if (file == null)
-                            Files.Add(file = new object[] { ++lastId });
-                        Array.Resize(ref file, Columns.Length);
-                        values.Take(Columns.Length - 1).ToArray().CopyTo(file, 1);
-                        Files[Files.FindIndex(row => (int)row[0] == (int)file[0])] = file;
+                        var index = Files.FindIndex(row => named(row));
+                        var file = new[] { index < 0 ? ++lastId : Files[index][0] }.Concat(values).Take(Columns.Length).ToArray();
+                        if (index < 0)
+                            Files.Add(file);
+                        else
+                            Files[index] = file;
                         WriteDone(writer, 0x10, 1);
                         break;
                     default:
