@@ -5,7 +5,7 @@
 # stop:         ends what start began.
 set -euo pipefail
 cd "$(dirname "$0")"
-ROOT=$PWD SITE=$PWD/site PORT=${2:-${PORT:-8080}} FASTCGI_PORT=${FASTCGI_PORT:-9000}
+SITE=$PWD/site PORT=${2:-${PORT:-8080}} FASTCGI_PORT=${FASTCGI_PORT:-9000}
 export MONO_IOMAP=all
 
 install() {

@@ -15,7 +15,7 @@ namespace CopySafePDF.Tests
     {
         public const string Browser = "Mozilla/5.0 (X11; Linux x86_64) Chrome/120.0 Safari/537.36";
         public static readonly string Url = Environment.GetEnvironmentVariable("SITE_URL") ?? "http://127.0.0.1:8080/";
-        public static readonly string UploadFolder = (Environment.GetEnvironmentVariable("SITE_DIR") ?? "../../../../site") + "/DesktopModules/CopySafePDF/images/copysafe-pdf/";
+        public static readonly string UploadFolder = "../../../../site/DesktopModules/CopySafePDF/images/copysafe-pdf/";
 
         public static HttpResponseMessage Send(string path, string userAgent = Browser, HttpContent form = null, params string[] headers)
         {

@@ -6,7 +6,7 @@ namespace CopySafePDF.Tests
 {
     public class ViewTests
     {
-        const string ModuleUrl = "http://127.0.0.1:8080/DesktopModules/CopySafePDF/";
+        static readonly string ModuleUrl = Site.Url + "DesktopModules/CopySafePDF/";
 
         [Fact]
         public void ShowsTheModuleWithItsUrlsAndTheListFilesAction()
