@@ -47,11 +47,9 @@ namespace DotNetNuke.Framework.Providers
             foreach (XmlAttribute attribute in attributes)
                 Attributes.Add(attribute.Name, attribute.Value);
             Name = Attributes["name"];
-            Type = Attributes["type"];
         }
 
         public string Name { get; private set; }
-        public string Type { get; private set; }
         public NameValueCollection Attributes { get; private set; }
     }
 
@@ -97,10 +95,7 @@ namespace DotNetNuke.Security
 {
     public enum SecurityAccessLevel
     {
-        View = 0,
-        Edit = 1,
-        Admin = 2,
-        Host = 3
+        Edit = 1
     }
 }
 
