@@ -55,7 +55,7 @@
 <head runat="server"><title>Home</title></head>
 <body>
 <form id="Form" runat="server">
-    <asp:Panel ID="ContentPane" runat="server" CssClass="ContentPane"><asp:Literal ID="Content" runat="server" /></asp:Panel>
+    <asp:Panel ID="ContentPane" runat="server" CssClass="ContentPane"><asp:Literal ID="Content" runat="server" EnableViewState="false" /></asp:Panel>
     <asp:PlaceHolder ID="ModulePane" runat="server" />
     <asp:Button ID="Update" runat="server" Text="Update" OnClick="Update_Click" />
     <ul class="actions"><asp:Literal ID="Actions" runat="server" /></ul>
