@@ -30,9 +30,8 @@ namespace Sysato.Modules.CopySafePDF {
                 Data.CopySafeConfig.Settings = Settings;
                 Data.CopySafeConfig.ModuleId = ModuleId;
                 Data.CopySafeConfig.ModulePath = ControlPath;
-                // A request without a User-Agent makes this throw, so the outer catch reports it
-                // and the reader check is skipped.
-                bool IsArtis = Request.UserAgent.ToLower().IndexOf("artisreader/2") >= 0;
+                // A request without a User-Agent is not the reader.
+                bool IsArtis = (Request.UserAgent ?? "").ToLower().IndexOf("artisreader/2") >= 0;
                 
                 // The protected reader is checked only when it is the sole allowed client: ASPS
                 // on, every browser off, and the user agent contains "artisreader/2".

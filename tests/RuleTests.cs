@@ -1,4 +1,7 @@
 using System.Collections;
+using System.Runtime.Serialization;
+using System.Web;
+using System.Web.SessionState;
 using Sysato.Modules.CopySafePDF.Data;
 using Xunit;
 
@@ -9,6 +12,10 @@ namespace CopySafePDF.Tests
         [Fact]
         public void ConfigGivesDefaultsForMissingSettingsAndReadsStoredOnes()
         {
+            // The settings live in the visitor's session. A built context would set up the site's configuration
+            // in place of the tests' own, so only the session is given.
+            HttpContext.Current = (HttpContext)FormatterServices.GetUninitializedObject(typeof(HttpContext));
+            SessionStateUtility.AddHttpSessionStateToContext(HttpContext.Current, new HttpSessionStateContainer("", new SessionStateItemCollection(), null, 20, true, HttpCookieMode.UseCookies, SessionStateMode.InProc, false));
             CopySafeConfig.Settings = new Hashtable();
             Assert.Equal(new object[] { "images/copysafe-pdf/", 4000, "2", "", "EEEEEE", true, true, true },
                 new object[] { CopySafeConfig.UploadFolder, CopySafeConfig.MaxSize, CopySafeConfig.Mode, CopySafeConfig.Language, CopySafeConfig.Color, CopySafeConfig.AllowIE, CopySafeConfig.AllowChrome, CopySafeConfig.AllowASPS });
@@ -20,6 +27,7 @@ namespace CopySafePDF.Tests
             CopySafeConfig.Settings = new Hashtable { { "MaxSize", "large" }, { "ASPS", "yes" } };
             Assert.Equal(0, CopySafeConfig.MaxSize);
             Assert.False(CopySafeConfig.AllowASPS);
+            HttpContext.Current = null;
         }
 
         [Fact]

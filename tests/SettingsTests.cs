@@ -16,6 +16,7 @@ namespace CopySafePDF.Tests
         [Fact]
         public void ShowsTheDefaultsAndStoresWhatTheViewThenUses()
         {
+            Site.Get("Default.aspx");
             var page = Site.Get(Path);
             Assert.Contains("value=\"images/copysafe-pdf/\" name=\"module$txtUploadFolder\"", page);
             Assert.Contains("value=\"4000\" name=\"module$txtMaxSize\"", page);

@@ -10,11 +10,12 @@ using Xunit;
 
 namespace CopySafePDF.Tests
 {
-    /// <summary>Requests to the site that run.sh started, with its forms filled as a browser fills them.</summary>
+    /// <summary>Requests to the site that run.sh started, in one session, with its forms filled as a browser fills them.</summary>
     public static class Site
     {
         public const string Browser = "Mozilla/5.0 (X11; Linux x86_64) Chrome/120.0 Safari/537.36";
         public static readonly string Url = Environment.GetEnvironmentVariable("SITE_URL") ?? "http://127.0.0.1:8080/";
+        static readonly CookieContainer Session = new CookieContainer();
         public static readonly string UploadFolder = "../../../../site/DesktopModules/CopySafePDF/images/copysafe-pdf/";
 
         public static HttpResponseMessage Send(string path, string userAgent = Browser, HttpContent form = null, params string[] headers)
@@ -24,7 +25,7 @@ namespace CopySafePDF.Tests
                 request.Headers.Add("User-Agent", userAgent);
             foreach (var header in headers)
                 request.Headers.Add(header, "1");
-            using (var client = new HttpClient(new HttpClientHandler { AllowAutoRedirect = false }))
+            using (var client = new HttpClient(new HttpClientHandler { AllowAutoRedirect = false, CookieContainer = Session }))
                 return client.SendAsync(request).Result;
         }
 

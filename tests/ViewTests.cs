@@ -17,10 +17,10 @@ namespace CopySafePDF.Tests
         }
 
         [Fact]
-        public void ARequestWithoutUserAgentShowsTheErrorAndStillCarriesTheLinks()
+        public void ARequestWithoutUserAgentShowsTheModuleWithItsLinks()
         {
             var page = Site.Get("Default.aspx", null);
-            Assert.Contains("dnnFormError", page);
+            Assert.DoesNotContain("dnnFormError", page);
             Assert.Contains("data-url=\"" + ModuleUrl + "images/copysafe-pdf/\"", page);
         }
 

@@ -1,26 +1,46 @@
 using System.Collections;
+using System.Web;
 
 namespace Sysato.Modules.CopySafePDF.Data
 {
     /// <summary>
-    /// Static class that receives the current instance settings
+    /// Static class that receives the current instance settings, kept in the visitor's session so that
+    /// requests for other instances neither see nor replace them; without them there, the last ones stored are read
     /// </summary>
     public static class CopySafeConfig
     {
+        private static Hashtable settings;
+
         /// <summary>
         /// Module settings
         /// </summary>
-        public static Hashtable Settings { get; set; }
+        public static Hashtable Settings
+        {
+            get { return (Hashtable)HttpContext.Current.Session["CopySafeConfig.Settings"] ?? settings; }
+            set { HttpContext.Current.Session["CopySafeConfig.Settings"] = settings = value; }
+        }
+
+        private static int moduleId;
 
         /// <summary>
         /// Module Id
         /// </summary>
-        public static int ModuleId { get; set; }
+        public static int ModuleId
+        {
+            get { return (int)(HttpContext.Current.Session["CopySafeConfig.ModuleId"] ?? moduleId); }
+            set { HttpContext.Current.Session["CopySafeConfig.ModuleId"] = moduleId = value; }
+        }
+
+        private static string modulePath;
 
         /// <summary>
         /// Module Path
         /// </summary>
-        public static string ModulePath { get; set; }
+        public static string ModulePath
+        {
+            get { return (string)HttpContext.Current.Session["CopySafeConfig.ModulePath"] ?? modulePath; }
+            set { HttpContext.Current.Session["CopySafeConfig.ModulePath"] = modulePath = value; }
+        }
 
         /// <summary>
         /// Directory for uploading files
