@@ -18,13 +18,13 @@ namespace Sysato.Modules.CopySafePDF.Data
         #region Common Methods
 
         /// <summary>
-        /// Creates an avaivable instance of provider.
+        /// Creates an available instance of provider.
         /// </summary>
         public static DataProvider Instance()
         {
             if (provider == null)
             {
-                var providerType = Type.GetType("Sysato.Modules.CopySafePDF.Data.SqlDataprovider,CopySafePDF", true, true);
+                var providerType = Type.GetType("Sysato.Modules.CopySafePDF.Data.SqlDataProvider,CopySafePDF", true, true);
                 provider = (DataProvider)Activator.CreateInstance(providerType);
                 DotNetNuke.Common.Utilities.DataCache.SetCache(providerType.FullName, provider);
             }
@@ -34,22 +34,22 @@ namespace Sysato.Modules.CopySafePDF.Data
 
         public static IDbConnection GetConnection()
         {
-            ProviderConfiguration _providerConfiguration = ProviderConfiguration.GetProviderConfiguration("data");
-            Provider objProvider = ((Provider)(_providerConfiguration.Providers[_providerConfiguration.DefaultProvider]));
+            ProviderConfiguration providerConfiguration = ProviderConfiguration.GetProviderConfiguration("data");
+            Provider objProvider = ((Provider)(providerConfiguration.Providers[providerConfiguration.DefaultProvider]));
 
-           string _connectionString;
+           string connectionString;
            if (!String.IsNullOrEmpty(objProvider.Attributes["connectionStringName"]) && !String.IsNullOrEmpty(ConfigurationManager.AppSettings[objProvider.Attributes["connectionStringName"]]))
            {
-               _connectionString = ConfigurationManager.AppSettings[objProvider.Attributes["connectionStringName"]];
+               connectionString = ConfigurationManager.AppSettings[objProvider.Attributes["connectionStringName"]];
            }
            else
            {
-               _connectionString = objProvider.Attributes["connectionString"];
+               connectionString = objProvider.Attributes["connectionString"];
            }
 
             IDbConnection connection = new SqlConnection();
 
-            connection.ConnectionString = _connectionString.ToString();
+            connection.ConnectionString = connectionString;
             connection.Open();
 
             return connection;
@@ -59,7 +59,7 @@ namespace Sysato.Modules.CopySafePDF.Data
         #region Custom Methods
 
         public abstract List<FileModel> GetItems();
-        public abstract FileModel GetItem(string FileName);
+        public abstract FileModel GetItem(string fileName);
         public abstract void AddOrUpdate(FileModel model);
         public abstract void DeleteItem(string fileName);
 
