@@ -115,9 +115,7 @@ namespace Sysato.Modules.CopySafePDF.Data
             {
                 while (reader.Read())
                 {
-                    IDataRecord row = reader;
-                    FileModel model = GetModel(row);
-                    list.Add(model);
+                    list.Add(GetModel(reader));
                 }
                 reader.Close();
             }
@@ -135,8 +133,7 @@ namespace Sysato.Modules.CopySafePDF.Data
             {
                 if (reader.Read())
                 {
-                    IDataRecord row = reader;
-                    model = GetModel(row);
+                    model = GetModel(reader);
                 }
                 reader.Close();
             }
@@ -152,7 +149,6 @@ namespace Sysato.Modules.CopySafePDF.Data
         public override void DeleteItem(string fileName)
         {
             SqlHelper.ExecuteNonQuery(ConnectionString, NamePrefix + "DeleteFile", fileName);
-            return;
         }
 
 
@@ -173,7 +169,6 @@ namespace Sysato.Modules.CopySafePDF.Data
                 model.PrintAnywhere,
                 model.AllowCapture,
                 model.AllowRemote);
-            return;
         }
     }
 }
