@@ -81,7 +81,7 @@ namespace Sysato.Modules.CopySafePDF
             {
                 string fileName = e.CommandArgument.ToString();
                 DataProvider.Instance().DeleteItem(fileName);
-                System.IO.File.Delete(Server.MapPath(ControlPath) + CopySafeConfig.UploadFolder.ToString().Replace("/","\\") + fileName);
+                System.IO.File.Delete(Server.MapPath(ControlPath) + CopySafeConfig.UploadFolder.Replace("/","\\") + fileName);
                 BindData();
             }
         }

@@ -54,7 +54,7 @@ namespace Sysato.Modules.CopySafePDF
         protected void Page_Load(object sender, EventArgs e)
         {
             MaxFileSize = CopySafeConfig.MaxSize;
-            UploadFolder = Server.MapPath(CopySafeConfig.ModulePath) + CopySafeConfig.UploadFolder.ToString().Replace("/", "\\");
+            UploadFolder = Server.MapPath(CopySafeConfig.ModulePath) + CopySafeConfig.UploadFolder.Replace("/", "\\");
             BindData();
             fileupdate_message.Visible = false;
         }
@@ -89,20 +89,20 @@ namespace Sysato.Modules.CopySafePDF
 
         protected void btnSave_Click(object sender, EventArgs e)
         {
-            FileModel updatedFile = new FileModel();
-            updatedFile.FileName = hFileName.Value;
-            updatedFile.Size = hSize.Value;
-            updatedFile.CreateDate = DateTime.Parse(hCreateDate.Value);
-            updatedFile.CustomWidth = txtCustomWidth.Text.ToInt();
-            updatedFile.CustomHeight = txtCustomHeight.Text.ToInt();
-            updatedFile.PrintsAllowed = txtPrintsAllowed.Text.ToInt();
-            updatedFile.PrintAnywhere = cbPrintAnywhere.Checked;
-            updatedFile.AllowCapture = cbAllowCapture.Checked;
-            updatedFile.AllowRemote = cbAllowRemote.Checked;
-            updatedFile.BackgroundColor = txtBackgroundColor.Text;
-            DataProvider.Instance().AddOrUpdate(updatedFile);
+            FileModel model = new FileModel();
+            model.FileName = hFileName.Value;
+            model.Size = hSize.Value;
+            model.CreateDate = DateTime.Parse(hCreateDate.Value);
+            model.CustomWidth = txtCustomWidth.Text.ToInt();
+            model.CustomHeight = txtCustomHeight.Text.ToInt();
+            model.PrintsAllowed = txtPrintsAllowed.Text.ToInt();
+            model.PrintAnywhere = cbPrintAnywhere.Checked;
+            model.AllowCapture = cbAllowCapture.Checked;
+            model.AllowRemote = cbAllowRemote.Checked;
+            model.BackgroundColor = txtBackgroundColor.Text;
+            DataProvider.Instance().AddOrUpdate(model);
             fileupdate_message.Visible = true;
-            this.updatedFile.Attributes["data-obj"] = updatedFile.CopySafeData;
+            updatedFile.Attributes["data-obj"] = model.CopySafeData;
         }
 
         protected void btnUpload_Click(object sender, EventArgs e)
