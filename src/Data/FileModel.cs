@@ -70,9 +70,9 @@ namespace Sysato.Modules.CopySafePDF.Data
         {
             get
             {
-                var output =
+                var format =
                     "[copysafepdf name='{0}' width='{1}' height='{2}' prints_allowed='{3}' print_anywhere='{4}' allow_capture='{5}' allow_remote='{6}' background='{7}']";
-                return string.Format(output, FileName, CustomWidth == 0 ? "" : CustomWidth.ToString(),
+                return string.Format(format, FileName, CustomWidth == 0 ? "" : CustomWidth.ToString(),
                     CustomHeight == 0 ? "" : CustomHeight.ToString(),
                     PrintsAllowed,
                     PrintAnywhere ? 1 : 0,
